@@ -1,4 +1,4 @@
-using EltaTor.ConectorCONTPAQi.Sql.Models.DbModels;
+using EltaTor.ConectorCONTPAQi.Sql.Models.Empresa;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Diagnostics;
 

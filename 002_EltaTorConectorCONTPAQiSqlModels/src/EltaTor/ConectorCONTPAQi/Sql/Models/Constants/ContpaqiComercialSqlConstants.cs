@@ -7,5 +7,6 @@ namespace EltaTor.ConectorCONTPAQi.Sql.Models.Constants
     {
         public const string ContpaqiComercialGeneralesDatabaseName = "CompacWAdmin";
         public const string ContpaqiComercialAdminPAQDatabaseName = "RepositorioAdminPAQ";
+        public const string AsistenteConexionEltaTorDatabaseName = "AsistenteConexionEltaTor";
     }
 }

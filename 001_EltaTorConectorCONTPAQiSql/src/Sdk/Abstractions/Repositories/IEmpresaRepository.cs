@@ -1,0 +1,7 @@
+namespace EltaTor.ConectorCONTPAQi.Sdk.Abstractions.Repositories;
+
+public interface IEmpresaRepository<T>
+{
+    T BuscarPorNombre(string nombreEmpresa);
+    List<T> TraerTodo();
+}

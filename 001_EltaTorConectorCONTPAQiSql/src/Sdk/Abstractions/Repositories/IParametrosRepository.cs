@@ -1,0 +1,6 @@
+namespace EltaTor.ConectorCONTPAQi.Sdk.Abstractions.Repositories;
+
+public interface IParametrosRepository<T>
+{
+    T Buscar();
+}

@@ -1,0 +1,6 @@
+namespace EltaTor.ConectorCONTPAQi.Sdk.Abstractions.Repositories;
+
+public interface IProductoCapasRepository<T>
+{
+    List<T> BuscarPorIdProductoYIdAlmacen(int idProducto, int idAlmacen);
+}

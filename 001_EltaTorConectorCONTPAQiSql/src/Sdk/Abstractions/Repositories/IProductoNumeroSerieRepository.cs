@@ -1,0 +1,6 @@
+namespace EltaTor.ConectorCONTPAQi.Sdk.Abstractions.Repositories;
+
+public interface IProductoNumeroSerieRepository<T>
+{
+    List<T> BuscarSeriesPorIdProducto(int idProducto);
+}
