@@ -55,14 +55,14 @@ public sealed class ProductoCaracteristicasSqlRepository<T> : ContpaqiComercialS
     }
 
     /// <summary>
-    /// seleccionPaginada is not applied here, so this returns the same full list as the unpaged
-    /// overload; the filtering comes from the specification, not from the raw SQL above.
+    /// Nine rows a page with a zero-based seleccionPaginada, as in the untyped repository; the
+    /// filtering comes from the specification, not from the raw SQL above.
     /// </summary>
     public List<T> BuscarValoresCaracteristicasPorIdProductoYIdAlmacen(int idProducto, int idAlmacen, int seleccionPaginada)
     {
         // ProjectTo builds the projection into the query, so T needs an AutoMapper map from
         // CaracteristicasProductos that can be translated to SQL, or the query fails when it runs.
-        return _context.CaracteristicasProductos.WithSpecification(new Specifications.ProductosCaracteristicas.CaracteristicasPorIdCaracteristicaSpecification(idProducto, idAlmacen)).ProjectTo<T>(_mapper.ConfigurationProvider).ToList();
+        return _context.CaracteristicasProductos.WithSpecification(new Specifications.ProductosCaracteristicas.CaracteristicasPorIdCaracteristicaSpecification(idProducto, idAlmacen)).Skip(seleccionPaginada * 9).Take(9).ProjectTo<T>(_mapper.ConfigurationProvider).ToList();
     }
     public List<T> BuscarValoresCaracteristicasPorIdProductoYIdAlmacenSinPaginacion(int idProducto, int idAlmacen)
     {
