@@ -294,7 +294,7 @@ public sealed class TSqlEngine
             if ((x.Kind is K.Word or K.Quoted) && x.Text.Equals("dbo", StringComparison.OrdinalIgnoreCase) && Next(1).Is(".")) { i++; continue; }
             if (x.Is("sys") && Next(1).Is(".") && Next(2).Is("objects"))
             {
-                sb.Append("(SELECT lower(name) AS object_id, 'U' AS type FROM sqlite_master WHERE type = 'table') ");
+                sb.Append("(SELECT lower(name) AS object_id, name, 'U' AS type FROM sqlite_master WHERE type = 'table') ");
                 i += 2;
                 continue;
             }

@@ -1,0 +1,38 @@
+CREATE TABLE admProductos (CIDPRODUCTO int NOT NULL PRIMARY KEY, CCODIGOPRODUCTO varchar(30) NOT NULL, CNOMBREPRODUCTO varchar(60) NOT NULL,
+    CTIPOPRODUCTO int NOT NULL, CSTATUSPRODUCTO int NOT NULL)
+INSERT INTO admProductos VALUES (1, 'PZA-01', 'Pieza uno', 1, 1), (2, 'PZA-02', 'Pieza dos', 1, 1), (3, 'PZA-03', 'Pieza tres', 1, 1),
+    (4, 'PZA-04', 'Pieza cuatro', 1, 1), (5, 'PZA-05', 'Pieza cinco', 1, 1), (6, 'PZA-06', 'Pieza seis', 1, 1), (7, 'PZA-07', 'Pieza siete', 1, 1),
+    (8, 'PZA-08', 'Pieza ocho', 1, 1), (9, 'PZA-09', 'Pieza nueve', 1, 0), (10, 'SRV-10', 'Servicio de pieza', 3, 1), (11, 'PAQ-11', 'Paquete', 2, 1)
+CREATE TABLE admMonedas (CIDMONEDA int NOT NULL PRIMARY KEY, CNOMBREMONEDA varchar(60) NOT NULL)
+INSERT INTO admMonedas VALUES (1, 'Peso'), (2, 'Dolar')
+CREATE TABLE admParametros (CIDEMPRESA int NOT NULL PRIMARY KEY, CNOMBREEMPRESA varchar(150) NOT NULL)
+INSERT INTO admParametros VALUES (7, 'Pruebas SA')
+CREATE TABLE admAlmacenes (CIDALMACEN int NOT NULL PRIMARY KEY, CCODIGOALMACEN varchar(30) NOT NULL, CNOMBREALMACEN varchar(60) NOT NULL)
+INSERT INTO admAlmacenes VALUES (1, 'A1', 'Uno'), (2, 'A2', 'Dos')
+CREATE TABLE admCapasProducto (CIDCAPA int NOT NULL PRIMARY KEY, CIDALMACEN int NOT NULL, CIDPRODUCTO int NOT NULL, CFECHA datetime NOT NULL,
+    CTIPOCAPA int NOT NULL, CNUMEROLOTE varchar(30) NOT NULL, CFECHACADUCIDAD datetime NOT NULL, CFECHAFABRICACION datetime NOT NULL,
+    CPEDIMENTO varchar(30) NOT NULL, CADUANA varchar(60) NOT NULL, CFECHAPEDIMENTO datetime NOT NULL, CTIPOCAMBIO float NOT NULL,
+    CEXISTENCIA float NOT NULL, CCOSTO float NOT NULL, CNUMADUANA int NOT NULL, CCLAVESAT varchar(20) NOT NULL)
+INSERT INTO admCapasProducto VALUES (1, 1, 1, '2024-01-01', 2, 'LOTE-A', '2025-01-01', '2023-12-01', '', '', '2024-01-01', 1, 5.5, 3, 0, ''),
+    (2, 1, 1, '2024-01-01', 2, 'LOTE-B', '2025-01-01', '2023-12-01', '', '', '2024-01-01', 1, 0, 3, 0, ''),
+    (3, 2, 1, '2024-01-01', 2, 'LOTE-C', '2025-01-01', '2023-12-01', '', '', '2024-01-01', 1, 7, 3, 0, '')
+CREATE TABLE admNumerosSerie (CIDSERIE int NOT NULL PRIMARY KEY, CIDPRODUCTO int NOT NULL, CIDALMACEN int NOT NULL, CNUMEROSERIE varchar(30) NOT NULL,
+    CESTADO int NOT NULL, CNUMEROLOTE varchar(30) NOT NULL, CPEDIMENTO varchar(30) NOT NULL, CFECHACADUCIDAD datetime NOT NULL,
+    CFECHAFABRICACION datetime NOT NULL, CADUANA varchar(60) NOT NULL, CFECHAPEDIMENTO datetime NOT NULL, CTIPOCAMBIO float NOT NULL,
+    CCOSTO float NOT NULL, CNUMADUANA int NOT NULL, CCLAVESAT varchar(20) NOT NULL)
+INSERT INTO admNumerosSerie VALUES (1, 1, 1, 'SERIE-1', 1, '', '', '2030-01-01', '2024-01-01', '', '2024-01-01', 1, 3, 0, ''),
+    (2, 1, 1, 'SERIE-2', 2, '', '', '2030-01-01', '2024-01-01', '', '2024-01-01', 1, 3, 0, '')
+CREATE TABLE admDocumentos (CIDDOCUMENTO int NOT NULL PRIMARY KEY, CCANCELADO int NOT NULL)
+INSERT INTO admDocumentos VALUES (1, 0), (2, 1)
+CREATE TABLE admMovimientos (CIDMOVIMIENTO int NOT NULL PRIMARY KEY, CIDDOCUMENTO int NOT NULL, CNUMEROMOVIMIENTO float NOT NULL, CIDPRODUCTO int NOT NULL,
+    CIDALMACEN int NOT NULL, CUNIDADES float NOT NULL, CAFECTAEXISTENCIA int NOT NULL, CIDMOVTOOWNER int NOT NULL)
+INSERT INTO admMovimientos VALUES (1, 1, 1, 2, 1, 13, 0, 0), (2, 1, 2, 201, 1, 4, 1, 1), (3, 1, 3, 201, 1, 1, 2, 1),
+    (4, 1, 4, 202, 1, 1, 1, 1), (5, 1, 5, 203, 1, 1, 1, 1), (6, 1, 6, 204, 1, 1, 1, 1), (7, 1, 7, 205, 1, 1, 1, 1), (8, 1, 8, 206, 1, 1, 1, 1),
+    (9, 1, 9, 207, 1, 1, 1, 1), (10, 1, 10, 208, 1, 1, 1, 1), (11, 1, 11, 209, 1, 1, 1, 1), (12, 1, 12, 210, 1, 1, 1, 1),
+    (13, 2, 1, 2, 1, 10, 0, 0), (14, 2, 2, 201, 1, 10, 1, 13)
+CREATE TABLE admCaracteristicasValores (CIDVALORCARACTERISTICA int NOT NULL PRIMARY KEY, CVALORCARACTERISTICA varchar(20) NOT NULL, CNEMOCARACTERISTICA varchar(3) NOT NULL)
+INSERT INTO admCaracteristicasValores VALUES (0, '', ''), (1, 'Chica', 'CH'), (2, 'Roja', 'R')
+CREATE TABLE admProductosDetalles (CIDPRODUCTO int NOT NULL PRIMARY KEY, CIDPRODUCTOPADRE int NOT NULL, CIDVALORCARACTERISTICA1 int NOT NULL,
+    CIDVALORCARACTERISTICA2 int NOT NULL, CIDVALORCARACTERISTICA3 int NOT NULL)
+INSERT INTO admProductosDetalles VALUES (201, 2, 1, 2, 0), (202, 2, 1, 2, 0), (203, 2, 1, 2, 0), (204, 2, 1, 2, 0), (205, 2, 1, 2, 0),
+    (206, 2, 1, 2, 0), (207, 2, 1, 2, 0), (208, 2, 1, 2, 0), (209, 2, 1, 2, 0), (210, 2, 1, 2, 0)
