@@ -26,19 +26,11 @@ public sealed class TSqlEngine
 {
     private static readonly string[] Starters = ["SELECT", "INSERT", "UPDATE", "DELETE", "CREATE", "ALTER", "IF", "BEGIN", "END", "SET", "DECLARE", "DROP", "EXEC", "EXECUTE", "ELSE", "USE"];
     private readonly Server _server;
-    public SqliteConnection Connection;
-    public string Database;
+    public readonly SqliteConnection Connection;
 
     public TSqlEngine(Server server, string database)
     {
         _server = server;
-        Use(database);
-    }
-
-    public void Use(string database)
-    {
-        Connection?.Dispose();
-        Database = database;
         Connection = _server.Open(database);
     }
 
@@ -280,9 +272,9 @@ public sealed class TSqlEngine
 
     private static string Name(string qualified) => qualified.Replace("[", "").Replace("]", "").Split('.')[^1];
 
-    private bool IsString(List<Tok> t, int i) => i >= 0 && i < t.Count && t[i].Kind == K.Str;
+    private static bool IsString(List<Tok> t, int i) => i >= 0 && i < t.Count && t[i].Kind == K.Str;
 
-    public string Translate(List<Tok> t)
+    private string Translate(List<Tok> t)
     {
         var sb = new StringBuilder();
         var limits = new Stack<(int Depth, string Limit)>();
