@@ -282,9 +282,9 @@ public sealed class TdsSession
                     return value;
                 }
             }
-            int max = Byte();
-            int precision = 0, scaleDigits = 0;
-            if (type is 0x6A or 0x6C) { precision = Byte(); scaleDigits = Byte(); }
+            Byte(); // maximum length
+            int scaleDigits = 0;
+            if (type is 0x6A or 0x6C) { Byte(); scaleDigits = Byte(); } // precision, scale
             int length = Byte();
             if (length == 0) return null;
             var s = Take(length);
@@ -298,7 +298,7 @@ public sealed class TdsSession
                 0x6F when length == 8 => new DateTime(1900, 1, 1).AddDays(BinaryPrimitives.ReadInt32LittleEndian(s)).AddMilliseconds(BinaryPrimitives.ReadUInt32LittleEndian(s[4..]) * 10 / 3.0),
                 0x6F => new DateTime(1900, 1, 1).AddDays(BinaryPrimitives.ReadUInt16LittleEndian(s)).AddMinutes(BinaryPrimitives.ReadUInt16LittleEndian(s[2..])),
                 0x24 => new Guid(s),
-                _ => throw new NotSupportedException($"TDS type 0x{type:X2} (max {max}, precision {precision})"),
+                _ => throw new NotSupportedException($"TDS type 0x{type:X2}"),
             };
         }
     }
