@@ -20,12 +20,12 @@ public class RepositoriosTests(Servidor servidor)
     }
 
     [Fact]
-    public void Empresas_por_nombre_y_todas_sin_ids_cero_salvo_en_la_forma_tipada()
+    public void Empresas_por_nombre_y_todas_sin_ids_cero_en_ambas_formas()
     {
         Assert.Equal(@"C:\Empresas\adPRUEBAS", Servicio<EmpresaSqlRepository>(null).BuscarPorNombre("Pruebas SA").CRUTADATOS);
         Assert.Equal(1, Servicio<EmpresaSqlRepository<Resumen>>(null).BuscarPorNombre("Pruebas SA").Id);
         Assert.Equal([1, 2], Servicio<EmpresaSqlRepository>(null).TraerTodo().Select(e => e.CIDEMPRESA));
-        Assert.Equal([0, 1, 2], Servicio<EmpresaSqlRepository<Resumen>>(null).TraerTodo().Select(e => e.Id).Order());
+        Assert.Equal([1, 2], Servicio<EmpresaSqlRepository<Resumen>>(null).TraerTodo().Select(e => e.Id).Order());
     }
 
     [Fact]

@@ -74,12 +74,13 @@ public sealed class EmpresaSqlRepository<T> : ContpaqiComercialSqlRepositoryBase
     }
 
     /// <summary>
-    /// Unlike the untyped version, this has no id filter, so rows with id zero or below are
-    /// included.
+    /// As in the untyped version, only rows with an id above zero are returned, so rows with id
+    /// zero or below are left out.
     /// </summary>
     public List<T> TraerTodo()
     {
         var queryResult = _context.Empresas
+            .Where(e => e.CIDEMPRESA > 0)
             .ProjectTo<T>(_mapper.ConfigurationProvider)
             .ToList();
         return queryResult;
