@@ -62,6 +62,8 @@ public sealed class Server
         if (!Exists(database)) File.WriteAllBytes(PathOf(database), []);
     }
 
+    public void Drop(string database) => File.Delete(PathOf(database));
+
     public SqliteConnection Open(string database)
     {
         var connection = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = PathOf(database), Pooling = false }.ToString());

@@ -201,6 +201,11 @@ public sealed class TSqlEngine
                 _server.Create(t[2].Text);
                 return new StatementResult();
             }
+            if (t[0].Is("DROP") && t.Count > 2 && t[1].Is("DATABASE"))
+            {
+                _server.Drop(t[2].Text);
+                return new StatementResult();
+            }
             var sql = t[0].Is("CREATE") && t.Count > 1 && t[1].Is("TABLE") ? CreateTable(t) : Translate(t);
             return Query(sql, p);
         }

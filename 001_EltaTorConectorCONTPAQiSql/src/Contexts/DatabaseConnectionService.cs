@@ -18,7 +18,8 @@ namespace EltaTor.ConectorCONTPAQi.Sql.Contexts
         }
         /// <summary>
         /// Creates and seeds the assistant database when it cannot be reached. Every exception is
-        /// swallowed, so a failed creation or seed leaves no trace for the caller.
+        /// swallowed; a database this call created is dropped again when its seed fails, so
+        /// existeAsistenteConexionBD reports false and the next call creates and seeds it anew.
         /// </summary>
         public void BaseDeDatosAsistenteConexion()
         {
@@ -32,21 +33,27 @@ namespace EltaTor.ConectorCONTPAQi.Sql.Contexts
                 using (var scope = _serviceProvider.CreateScope())
                 {
                     var factory = scope.ServiceProvider.GetRequiredService<IDbContextFactory<AsistenteConexionEltaTorDbContext>>();
-                    // This context is not disposed here, unlike in the other methods; it lives
-                    // until the scope ends.
-                    var context = factory.CreateDbContext();
+                    // The factory's context belongs to this method; the scope does not dispose it.
+                    using var context = factory.CreateDbContext();
 
                     // CanConnect returning false is taken to mean the database does not exist yet.
                     // Any other connection failure, such as a down server or bad credentials, also
                     // lands here and leads to EnsureCreated being attempted.
                     if (!context.Database.CanConnect())
                     {
-                        context.Database.EnsureCreated();
+                        var creada = context.Database.EnsureCreated();
                         // Seeding runs only on the pass that found no database, right after
                         // EnsureCreated, so the inserts meet empty tables once; calling
                         // initAsistente against an already seeded database would insert every
                         // permission, role and user a second time.
-                        initAsistente(context);
+                        try { initAsistente(context); }
+                        catch
+                        {
+                            // A half-seeded database would connect on the next call and never be
+                            // seeded again, so the one created here is dropped.
+                            if (creada) context.Database.EnsureDeleted();
+                            throw;
+                        }
                     }
                 }
             }
@@ -239,7 +246,7 @@ VALUES(2,'PPermisos','MPPermisos', 'Permisos', 0)
             using (var scope = _serviceProvider.CreateScope())
             {
                 var factory = scope.ServiceProvider.GetRequiredService<IDbContextFactory<ContpaqiComercialEmpresaDbContext>>();
-                var context = factory.CreateDbContext();
+                using var context = factory.CreateDbContext();
                 Init(context);
             }
         }
