@@ -1,4 +1,6 @@
 using EltaTor.ConectorCONTPAQi.Sql.Contexts;
+using EltaTor.ConectorCONTPAQi.Sql.Models.Empresa;
+using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace EltaTor.Tests;
@@ -36,6 +38,21 @@ public class AsistenteTests(Servidor servidor)
 
         Assert.Equal(2, Contar("IdsBotRoles"));
         Assert.Equal(1, Contar("IdsBotUsuarios"));
+    }
+
+    [Fact]
+    public void Usuario_con_solo_IdRol_no_agrega_un_rol_vacio()
+    {
+        using var servicios = servidor.Servicios();
+        servicios.GetRequiredService<DatabaseConnectionService>().BaseDeDatosAsistenteConexion();
+        using var context = servicios.GetRequiredService<IDbContextFactory<AsistenteConexionEltaTorDbContext>>().CreateDbContext();
+        using var transaccion = context.Database.BeginTransaction();
+        context.Database.AutoSavepointsEnabled = false;
+        context.IdsBotUsuarios.Add(new idsBotUsuarios { IdRol = 2, Usuario = "ventas", Contrasena = "x", Nombre = "Ventas" });
+        context.SaveChanges();
+
+        Assert.Equal(2, context.IdsBotRoles.Count());
+        Assert.Equal(2, context.IdsBotUsuarios.Where(u => u.Usuario == "ventas").Select(u => u.IdRol).Single());
     }
 
     private void Empresas(string filas, string configuraciones)

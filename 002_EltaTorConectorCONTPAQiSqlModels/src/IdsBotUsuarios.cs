@@ -3,7 +3,7 @@ using System;
 namespace EltaTor.ConectorCONTPAQi.Sql.Models.Empresa;
 
 /// <summary>
-/// A bot back-office user; the role navigation starts as a new empty role, never null.
+/// A bot back-office user; the role navigation stays null until it is loaded, so IdRol alone sets the role.
 /// </summary>
 public class idsBotUsuarios
 {
@@ -19,5 +19,5 @@ public class idsBotUsuarios
     public DateTime FechaHoraCambio { get; set; }
     public int IdEmpresaEnUSo { get; set; }
 
-    public virtual idsBotRoles Rol { get; set; } = new idsBotRoles();
+    public virtual idsBotRoles Rol { get; set; }
 }

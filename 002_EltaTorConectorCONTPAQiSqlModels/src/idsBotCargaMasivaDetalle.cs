@@ -27,8 +27,8 @@ namespace EltaTor.ConectorCONTPAQi.Sql.Models.Empresa
         public int IdTelefonoGenerado { get; set; }
 
         /// <summary>
-        /// Se inicializa con una instancia nueva, no null.
+        /// Queda en null hasta que se carga; IdCarga basta para la relacion.
         /// </summary>
-        public virtual idsBotCargaMasiva CargaMasiva { get; set; } = new idsBotCargaMasiva();
+        public virtual idsBotCargaMasiva CargaMasiva { get; set; }
     }
 }

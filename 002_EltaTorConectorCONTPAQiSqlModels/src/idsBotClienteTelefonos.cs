@@ -24,9 +24,9 @@ namespace EltaTor.ConectorCONTPAQi.Sql.Models.Empresa
         public string? Observaciones { get; set; }
 
         /// <summary>
-        /// Se inicializan con instancias nuevas, no null.
+        /// Quedan en null hasta que se cargan; IdCliente e IdTelefono bastan para la relacion.
         /// </summary>
-        public virtual idsBotClientes Cliente { get; set; } = new idsBotClientes();
-        public virtual idsBotTelefonos Telefono { get; set; } = new idsBotTelefonos();
+        public virtual idsBotClientes Cliente { get; set; }
+        public virtual idsBotTelefonos Telefono { get; set; }
     }
 }

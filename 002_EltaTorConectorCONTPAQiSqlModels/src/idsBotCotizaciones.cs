@@ -25,9 +25,9 @@ namespace EltaTor.ConectorCONTPAQi.Sql.Models.Empresa
 
         public virtual ICollection<idsBotCotizacionDetalles> CotizacionDetalles { get; } = new List<idsBotCotizacionDetalles>();
         /// <summary>
-        /// Se inicializa con una instancia nueva, no null.
+        /// Queda en null hasta que se carga; IdCliente basta para la relacion.
         /// </summary>
-        public virtual idsBotClientes Cliente { get; set; } = new idsBotClientes();
+        public virtual idsBotClientes Cliente { get; set; }
 
     }
 }

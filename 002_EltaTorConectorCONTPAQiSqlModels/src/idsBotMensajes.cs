@@ -22,6 +22,6 @@ namespace EltaTor.ConectorCONTPAQi.Sql.Models.Empresa
         /// Identificador del mensaje de WhatsApp al que este responde.
         /// </summary>
         public string IdMensajeWhatsAppRespuesta { get; set; }
-        public virtual idsBotConversaciones Conversacion { get; } = new idsBotConversaciones();
+        public virtual idsBotConversaciones Conversacion { get; }
     }
 }

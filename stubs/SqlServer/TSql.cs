@@ -283,6 +283,7 @@ public sealed class TSqlEngine
     {
         var sb = new StringBuilder();
         var limits = new Stack<(int Depth, string Limit)>();
+        var returning = new List<string>();
         int depth = 0;
         for (int i = 0; i < t.Count; i++)
         {
@@ -305,6 +306,12 @@ public sealed class TSqlEngine
             {
                 sb.Append(ColumnExists(Name(Next(2).Text), Next(4).Text) ? "1 " : "NULL ");
                 i += 5;
+                continue;
+            }
+            if (x.Is("OUTPUT") && Next(1).Is("INSERTED"))
+            {
+                for (; i + 1 < t.Count && !t[i + 1].Is("VALUES") && !t[i + 1].Is("SELECT"); i++)
+                    if (t[i].Is("INSERTED")) returning.Add(Emit(t[i + 2]));
                 continue;
             }
             if (x.Is("SERVERPROPERTY") && Next(1).Is("(")) { sb.Append("3 "); i += 3; continue; }
@@ -344,6 +351,7 @@ public sealed class TSqlEngine
             sb.Append(Emit(x)).Append(' ');
         }
         while (limits.Count > 0) sb.Append("LIMIT ").Append(limits.Pop().Limit);
+        if (returning.Count > 0) sb.Append(" RETURNING ").Append(string.Join(", ", returning));
         return sb.ToString();
     }
 
