@@ -40,10 +40,9 @@ namespace EltaTor.SetupAction
             string result = configjson?.ToString();
             File.WriteAllText(JsonSettingPath, result);
             string path = CurrentDirectory + @"\EltaTor.Web.exe";
-            // Process.Start does not wait for sc.exe, so the create, the firewall rule and the
-            // start below can overlap; the start may run before the service exists, and a failing
+            // The create is awaited so the service exists before the start below; a failing
             // sc.exe exit code is never seen here.
-            Process.Start("sc.exe", "create ServicioIdeaChatBot binPath=\"" + path + "\" start=auto DisplayName=\"Servicio de chatbot WhatsApp ContPAQi\"");
+            Process.Start("sc.exe", "create ServicioIdeaChatBot binPath=\"" + path + "\" start=auto DisplayName=\"Servicio de chatbot WhatsApp ContPAQi\"").WaitForExit();
             // The rule is bound to the same executable the service runs, so it only admits traffic
             // for that program.
             CrearReglaFirewall("EltaTor", Path.Combine(CurrentDirectory, "EltaTor.Web.exe"));
