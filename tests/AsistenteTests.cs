@@ -46,6 +46,7 @@ public class AsistenteTests(Servidor servidor)
         using var servicios = servidor.Servicios();
         servicios.GetRequiredService<DatabaseConnectionService>().BaseDeDatosAsistenteConexion();
         using var context = servicios.GetRequiredService<IDbContextFactory<AsistenteConexionEltaTorDbContext>>().CreateDbContext();
+        // Rolled back at the end so the other tests still count one user; the stand-in has no savepoints.
         using var transaccion = context.Database.BeginTransaction();
         context.Database.AutoSavepointsEnabled = false;
         context.IdsBotUsuarios.Add(new idsBotUsuarios { IdRol = 2, Usuario = "ventas", Contrasena = "x", Nombre = "Ventas" });
