@@ -1,4 +1,5 @@
 using EltaTor.ConectorCONTPAQi.Sql.Contexts;
+using EltaTor.ConectorCONTPAQi.Sql.Models.Constants;
 using EltaTor.ConectorCONTPAQi.Sql.Models.Empresa;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
@@ -6,12 +7,12 @@ using Microsoft.Extensions.DependencyInjection;
 namespace EltaTor.Tests;
 
 /// <summary>
-/// Jobs 1 to 3: the assistant database, the WhatsApp settings and the company switch.
+/// The assistant database, the WhatsApp settings and the company switch.
 /// </summary>
 [Collection("Servidor")]
 public class AsistenteTests(Servidor servidor)
 {
-    private const string Asistente = "AsistenteConexionEltaTor";
+    private const string Asistente = ContpaqiComercialSqlConstants.AsistenteConexionEltaTorDatabaseName;
 
     private DatabaseConnectionService Conexion(string cadena = null) => servidor.Servicios(cadena).GetRequiredService<DatabaseConnectionService>();
 

@@ -3,7 +3,7 @@ using System.Diagnostics;
 namespace EltaTor.Tests;
 
 /// <summary>
-/// Jobs 14 and 15: the installer action, run by its host under Mono in a temporary copy of the
+/// The installer action, run by its host under Mono in a temporary copy of the
 /// host's output, with the sc.exe stand-in first on PATH.
 /// </summary>
 public class InstaladorTests

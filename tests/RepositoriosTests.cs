@@ -7,7 +7,7 @@ using Microsoft.Extensions.DependencyInjection;
 namespace EltaTor.Tests;
 
 /// <summary>
-/// Jobs 4 to 12: the repositories and the users context, wired as the example wires them.
+/// The repositories and the users context, wired as the example wires them.
 /// </summary>
 [Collection("Servidor")]
 public class RepositoriosTests(Servidor servidor)
