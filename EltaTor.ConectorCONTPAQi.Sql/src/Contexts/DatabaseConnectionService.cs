@@ -57,7 +57,7 @@ namespace EltaTor.ConectorCONTPAQi.Sql.Contexts
                     }
                 }
             }
-            catch(Exception ex)
+            catch (Exception)
             {
 
             }
@@ -83,7 +83,7 @@ namespace EltaTor.ConectorCONTPAQi.Sql.Contexts
                     }
                 }
             }
-            catch(Exception ex)
+            catch (Exception)
             {
                 return false;
             }   
@@ -119,7 +119,7 @@ namespace EltaTor.ConectorCONTPAQi.Sql.Contexts
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return new idsBotConfiguracionWhatsapp();
             }

@@ -27,11 +27,9 @@ public sealed class EmpresaSqlRepository : ContpaqiComercialSqlRepositoryBase<Em
     public Empresas BuscarPorNombre(string nombreEmpresa)
     {
         var specification = new EmpresaPorNombreSpecification(nombreEmpresa);
-        var queryResult = _context.Empresas
+        return _context.Empresas
             .WithSpecification(specification)
             .FirstOrDefault();
-
-        return queryResult;
     }
 
     /// <summary>
@@ -40,10 +38,9 @@ public sealed class EmpresaSqlRepository : ContpaqiComercialSqlRepositoryBase<Em
     /// </summary>
     public List<Empresas> TraerTodo()
     {
-        var queryResult = _context.Empresas
+        return _context.Empresas
             .Where(e => e.CIDEMPRESA > 0)
             .ToList();
-        return queryResult;
     }
 }
 
@@ -65,12 +62,10 @@ public sealed class EmpresaSqlRepository<T> : ContpaqiComercialSqlRepositoryBase
     public T BuscarPorNombre(string nombreEmpresa)
     {
         var specification = new EmpresaPorNombreSpecification(nombreEmpresa);
-        var queryResult = _context.Empresas
+        return _context.Empresas
             .WithSpecification(specification)
             .ProjectTo<T>(_mapper.ConfigurationProvider)
             .FirstOrDefault();
-
-        return queryResult;
     }
 
     /// <summary>
@@ -79,10 +74,9 @@ public sealed class EmpresaSqlRepository<T> : ContpaqiComercialSqlRepositoryBase
     /// </summary>
     public List<T> TraerTodo()
     {
-        var queryResult = _context.Empresas
+        return _context.Empresas
             .Where(e => e.CIDEMPRESA > 0)
             .ProjectTo<T>(_mapper.ConfigurationProvider)
             .ToList();
-        return queryResult;
     }
 }

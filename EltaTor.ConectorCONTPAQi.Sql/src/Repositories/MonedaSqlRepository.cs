@@ -28,10 +28,9 @@ public sealed class MonedaSqlRepository : ContpaqiComercialSqlRepositoryBase<adm
     public admMonedas BuscarPorId(int idMoneda)
     {
         var specification = new MonedaPorIdSpecification(idMoneda);
-        var queryResult = _context.admMonedas
+        return _context.admMonedas
             .WithSpecification(specification)
             .SingleOrDefault();
-        return queryResult;
     }
 
     /// <summary>
@@ -40,10 +39,9 @@ public sealed class MonedaSqlRepository : ContpaqiComercialSqlRepositoryBase<adm
     public admMonedas BuscarPorNombre(string nombreMoneda)
     {
         var specification = new MonedaPorNombreSpecification(nombreMoneda);
-        var queryResult = _context.admMonedas
+        return _context.admMonedas
             .WithSpecification(specification)
             .SingleOrDefault();
-        return queryResult;
     }
 
     /// <summary>
@@ -51,8 +49,7 @@ public sealed class MonedaSqlRepository : ContpaqiComercialSqlRepositoryBase<adm
     /// </summary>
     public List<admMonedas> TraerTodo()
     {
-        var queryResult = _context.admMonedas.ToList();
-        return queryResult;
+        return _context.admMonedas.ToList();
     }
 }
 
@@ -77,28 +74,25 @@ public sealed class MonedaSqlRepository<T> : ContpaqiComercialSqlRepositoryBase<
     public T BuscarPorId(int idMoneda)
     {
         var specification = new MonedaPorIdSpecification(idMoneda);
-        var queryResult = _context.admMonedas
+        return _context.admMonedas
             .WithSpecification(specification)
             .ProjectTo<T>(_mapper.ConfigurationProvider)
             .SingleOrDefault();
-        return queryResult;
     }
 
     public T BuscarPorNombre(string nombreMoneda)
     {
         var specification = new MonedaPorNombreSpecification(nombreMoneda);
-        var queryResult = _context.admMonedas
+        return _context.admMonedas
             .WithSpecification(specification)
             .ProjectTo<T>(_mapper.ConfigurationProvider)
             .SingleOrDefault();
-        return queryResult;
     }
 
     public List<T> TraerTodo()
     {
-        var queryResult = _context.admMonedas
+        return _context.admMonedas
             .ProjectTo<T>(_mapper.ConfigurationProvider)
             .ToList();
-        return queryResult;
     }
 }

@@ -27,10 +27,9 @@ public sealed class MovimientoSqlRepository : ContpaqiComercialSqlRepositoryBase
     public admMovimientos BuscarPorId(int idMovimiento)
     {
         var specification = new MovimientoPorIdSpecification(idMovimiento);
-        var queryResult = _context.admMovimientos
+        return _context.admMovimientos
             .WithSpecification(specification)
             .SingleOrDefault();
-        return queryResult;
     }
 
     /// <summary>
@@ -39,10 +38,9 @@ public sealed class MovimientoSqlRepository : ContpaqiComercialSqlRepositoryBase
     public List<admMovimientos> TraerPorDocumentoId(int idDocumento)
     {
         var specification = new MovimientosPorDocumentoIdSpecification(idDocumento);
-        var queryResult = _context.admMovimientos
+        return _context.admMovimientos
             .WithSpecification(specification)
             .ToList();
-        return queryResult;
     }
 
     /// <summary>
@@ -50,8 +48,7 @@ public sealed class MovimientoSqlRepository : ContpaqiComercialSqlRepositoryBase
     /// </summary>
     public List<admMovimientos> TraerTodo()
     {
-        var queryResult = _context.admMovimientos.ToList();
-        return queryResult;
+        return _context.admMovimientos.ToList();
     }
 }
 
@@ -71,11 +68,10 @@ public sealed class MovimientoSqlRepository<T> : ContpaqiComercialSqlRepositoryB
     public T BuscarPorId(int idMovimiento)
     {
         var specification = new MovimientoPorIdSpecification(idMovimiento);
-        var queryResult = _context.admMovimientos
+        return _context.admMovimientos
             .WithSpecification(specification)
             .ProjectTo<T>(_mapper.ConfigurationProvider)
             .SingleOrDefault();
-        return queryResult;
     }
 
     /// <summary>
@@ -85,18 +81,16 @@ public sealed class MovimientoSqlRepository<T> : ContpaqiComercialSqlRepositoryB
     public List<T> TraerPorDocumentoId(int idDocumento)
     {
         var specification = new MovimientosPorDocumentoIdSpecification(idDocumento);
-        var queryResult = _context.admMovimientos
+        return _context.admMovimientos
             .WithSpecification(specification)
             .ProjectTo<T>(_mapper.ConfigurationProvider)
             .ToList();
-        return queryResult;
     }
 
     public List<T> TraerTodo()
     {
-        var queryResult = _context.admMovimientos
+        return _context.admMovimientos
             .ProjectTo<T>(_mapper.ConfigurationProvider)
             .ToList();
-        return queryResult;
     }
 }

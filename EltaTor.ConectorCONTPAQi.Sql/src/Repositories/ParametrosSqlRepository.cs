@@ -26,8 +26,7 @@ public sealed class ParametrosSqlRepository : ContpaqiComercialSqlRepositoryBase
     /// </summary>
     public admParametros Buscar()
     {
-        var queryResult = _context.admParametros.Single();
-        return queryResult;
+        return _context.admParametros.Single();
     }
 }
 
@@ -49,9 +48,8 @@ public sealed class ParametrosSqlRepository<T> : ContpaqiComercialSqlRepositoryB
     /// </summary>
     public T Buscar()
     {
-        var queryResult = _context.admParametros
+        return _context.admParametros
             .ProjectTo<T>(_mapper.ConfigurationProvider)
             .Single();
-        return queryResult;
     }
 }

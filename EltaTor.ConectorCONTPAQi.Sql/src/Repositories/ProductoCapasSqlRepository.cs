@@ -30,7 +30,7 @@ public sealed class ProductoCapasSqlRepository : ContpaqiComercialSqlRepositoryB
     /// </summary>
     public List<CapasProductos> BuscarPorIdProductoYIdAlmacen(int idProducto, int idAlmacen)
     {
-        var queryResult = _context.CapasProductos
+        return _context.CapasProductos
             .FromSqlRaw(@"SELECT
     admAlmacenes.CIDALMACEN,
     admProductos.CIDPRODUCTO,
@@ -117,7 +117,6 @@ WHERE
     --AND admNumerosSerie.CNUMEROSERIE = @CNUMEROSERIE
     ",idProducto,idAlmacen)
             .ToList();
-        return queryResult;
     }
     
 }
@@ -142,10 +141,9 @@ public sealed class ProductoCapasSqlRepository<T> : ContpaqiComercialSqlReposito
     public List<T> BuscarPorIdProductoYIdAlmacen(int idProducto, int idAlmacen)
     {
         var specification = new CapasPorIdProductoYAlmacenSpecificacion(idProducto, idAlmacen);
-        var queryResult = _context.CapasProductos
+        return _context.CapasProductos
             .WithSpecification(specification)
             .ProjectTo<T>(_mapper.ConfigurationProvider)
             .ToList();
-        return queryResult;
     }
 }
