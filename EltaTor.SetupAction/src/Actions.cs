@@ -37,8 +37,7 @@ namespace EltaTor.SetupAction
             // User name, server and password are concatenated as given, so a ";" or "=" inside any
             // of them changes how the connection string is split into keys.
             configjson["ConnectionStrings"]["ContpaqiConnection"] = ("workstation id=PROD;packet size=4096;user id="+ UserName + ";data source=" + serverName + ";persist security info=True;password=" + pass + ";Application Name=EltaTor;Trust Server Certificate=true;");
-            string result = configjson?.ToString();
-            File.WriteAllText(JsonSettingPath, result);
+            File.WriteAllText(JsonSettingPath, configjson.ToString());
             string path = CurrentDirectory + @"\EltaTor.Web.exe";
             // The create is awaited so the service exists before the start below; a failing
             // sc.exe exit code is never seen here.
