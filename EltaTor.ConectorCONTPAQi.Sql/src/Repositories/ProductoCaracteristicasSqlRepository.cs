@@ -62,10 +62,10 @@ public sealed class ProductoCaracteristicasSqlRepository<T> : ContpaqiComercialS
     {
         // ProjectTo builds the projection into the query, so T needs an AutoMapper map from
         // CaracteristicasProductos that can be translated to SQL, or the query fails when it runs.
-        return _context.CaracteristicasProductos.WithSpecification(new Specifications.ProductosCaracteristicas.CaracteristicasPorIdCaracteristicaSpecification(idProducto, idAlmacen)).Skip(seleccionPaginada * 9).Take(9).ProjectTo<T>(_mapper.ConfigurationProvider).ToList();
+        return _context.CaracteristicasProductos.WithSpecification(new Specifications.ProductosCaracteristicas.CaracteristicasPorIdProductoYAlmacenSpecification(idProducto, idAlmacen)).Skip(seleccionPaginada * 9).Take(9).ProjectTo<T>(_mapper.ConfigurationProvider).ToList();
     }
     public List<T> BuscarValoresCaracteristicasPorIdProductoYIdAlmacenSinPaginacion(int idProducto, int idAlmacen)
     {
-        return _context.CaracteristicasProductos.WithSpecification(new Specifications.ProductosCaracteristicas.CaracteristicasPorIdCaracteristicaSpecification(idProducto, idAlmacen)).ProjectTo<T>(_mapper.ConfigurationProvider).ToList();
+        return _context.CaracteristicasProductos.WithSpecification(new Specifications.ProductosCaracteristicas.CaracteristicasPorIdProductoYAlmacenSpecification(idProducto, idAlmacen)).ProjectTo<T>(_mapper.ConfigurationProvider).ToList();
     }
 }

@@ -3,9 +3,9 @@ using EltaTor.ConectorCONTPAQi.Sql.Models.Empresa;
 
 namespace EltaTor.ConectorCONTPAQi.Sql.Specifications.ProductosCaracteristicas;
 
-public sealed class CaracteristicasPorIdCaracteristicaSpecification : Specification<CaracteristicasProductos>
+public sealed class CaracteristicasPorIdProductoYAlmacenSpecification : Specification<CaracteristicasProductos>
 {
-    public CaracteristicasPorIdCaracteristicaSpecification(int idProducto, int idAlmacen)
+    public CaracteristicasPorIdProductoYAlmacenSpecification(int idProducto, int idAlmacen)
     {
         Query.Where(c => c.CIDPRODUCTO == idProducto && c.CIDALMACEN == idAlmacen);
     }
