@@ -1,8 +1,7 @@
 namespace EltaTor.ConectorCONTPAQi.Sql.Models.Empresa;
 
 /// <summary>
-/// Maps a WhatsApp phone number to an accounting company id; the number is required and defaults to
-/// null-forgiving.
+/// Maps a WhatsApp phone number to an accounting company id; the number is required.
 /// </summary>
 public class idsBotNumerosWhatsapp
 {
